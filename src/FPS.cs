@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FPS : MonoBehaviour
+{
+    Text fpsText;
+
+    void Start()
+    {
+        fpsText = this.gameObject.GetComponent<Text>();
+        StartCoroutine(FrameNumerator());
+    }
+
+    void Update()
+    {
+    }
+
+    System.Collections.IEnumerator FrameNumerator()
+    {
+        // The label updates twice a second from the last frame's time. A 0.0167 s frame shows 59
+        // or 60 after truncation.
+        yield return new WaitForSeconds(0.5f);
+        while(true)
+        {
+            float txt = 1 / Time.deltaTime;
+            txt = (int)txt;
+            fpsText.text = txt.ToString();
+            yield return new WaitForSeconds(0.5f);
+        }
+    }
+}

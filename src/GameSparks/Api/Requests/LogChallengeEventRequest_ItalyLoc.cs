@@ -1,0 +1,31 @@
+using GameSparks.Api.Responses;
+
+namespace GameSparks.Api.Requests{
+	/// <summary>
+	/// Logs a score for ItalyLoc that counts within one challenge instance.
+	/// </summary>
+	public class LogChallengeEventRequest_ItalyLoc : GameSparks.Core.GSTypedRequest<LogChallengeEventRequest_ItalyLoc, LogChallengeEventResponse>
+	{
+		public LogChallengeEventRequest_ItalyLoc() : base("LogChallengeEventRequest")
+		{
+			// eventKey must match the backend event short code; the base name sends it as a
+			// challenge event.
+			request.AddString("eventKey", "ItalyLoc");
+		}
+		protected override GameSparks.Core.GSTypedResponse BuildResponse(GameSparks.Core.GSObject response)
+		{
+			return new LogChallengeEventResponse((GameSparks.Core.GSData)response);
+		}
+		public LogChallengeEventRequest_ItalyLoc SetChallengeInstanceId(string challengeInstanceId)
+		{
+			// Identifies which challenge the score counts toward.
+			this.request.AddString("challengeInstanceId", challengeInstanceId );
+			return this;
+		}
+		public LogChallengeEventRequest_ItalyLoc Set_score( long value )
+		{
+			this.request.AddNumber("score", value);
+			return this;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace GoogleMobileAds.Api
+{
+	/// <summary>
+	/// Gender values used in ad requests.
+	/// </summary>
+	public enum Gender
+	{
+		Unknown,
+		Male,
+		Female
+	}
+}

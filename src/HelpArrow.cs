@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HelpArrow : MonoBehaviour
+{
+    void OnDisable()
+    {
+        GameController.instance.HideShieldHelp();
+    }
+}
