@@ -19,7 +19,10 @@ public class LayerInstantiator : MonoBehaviour {
 
     void InstantObject()
     {
-        
+        GameObjectList objects = locationObjects[(int)GameController.instance.currentLocation];
+        Vector3 lastPosition = transform.GetChild(transform.childCount - 1).localPosition;
+        GameObject go = Instantiate(objects[Random.Range(0, objects.Length())], transform, false) as GameObject;
+        go.transform.localPosition = new Vector3(lastPosition.x + Random.Range(distanceRange.x, distanceRange.y), lastPosition.y, lastPosition.z);
     }
 
 

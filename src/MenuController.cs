@@ -44,5 +44,6 @@ public class MenuController : MonoBehaviour
 
     void DeactivatePlayBuyMenu()
     {
+        buyMenu.gameObject.SetActive(false);
     }
 }

@@ -85,5 +85,9 @@ public class MenuShow : MonoBehaviour
 
     void Deactivate()
     {
+        foreach (Transform t in transform)
+        {
+            t.gameObject.SetActive(false);
+        }
     }    
 }

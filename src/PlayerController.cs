@@ -112,7 +112,7 @@ public class PlayerController : MonoBehaviour {
 	private float timePauseStarted;
 	public TimerBar magnetBar;
 	public ActivateShieldButton shieldBar;
-	public BonusSpawn bonusSpawn;
+	public CoinsAndBonusSpawner bonusSpawn;
 	public TimerBar coinsBar;
 	/// <summary>
 	/// Subscribed here and removed in OnDisable, so a disabled player gets no game-state or magnet
@@ -181,8 +181,8 @@ public class PlayerController : MonoBehaviour {
 		coinsBar = GameObject.Find("CoinsTimerBar").GetComponent<TimerBar>();
 		magnetBar = GameObject.Find("MagnetTimerBar").GetComponent<TimerBar>();
 		shieldBar = GameObject.Find("ShieldTimerBar").GetComponent<ActivateShieldButton>();
-		bonusSpawn = FindObjectOfType<BonusSpawn>();
-		// BonusSpawn may be absent from the scene; the shield handlers below use it without this
+		bonusSpawn = FindObjectOfType<CoinsAndBonusSpawner>();
+		// CoinsAndBonusSpawner may be absent from the scene; the shield handlers below use it without this
 		// check.
 		if(bonusSpawn)
 		{
