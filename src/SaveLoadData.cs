@@ -215,6 +215,9 @@ public class SaveLoadData : MonoBehaviour
 	public void Save()
 	{
 		Debug.Log ("SaveLoadData: save to disk ...");
+		// A save still being written is finished first, so two threads never write the file at once.
+		if (thread != null)
+			thread.Join ();
 		thread = new Thread (ThreadSave);
 		thread.Start ();
 	}
