@@ -556,6 +556,8 @@ public class PlayerController : MonoBehaviour {
 				{
 					MissionsController.instance.AddProgress(MissionsController.MissionType.BumpBigAirplane, 1);
 				}
+				// A crash ends the round: the disabled collider can no longer reach the ground.
+				GameController.instance.CallDeathEvent();
 			}
 		}
 	}
