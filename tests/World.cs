@@ -49,6 +49,22 @@ public abstract class World : IDisposable
         for (int i = 0; i < count; i++) Engine.RunFrame();
     }
 
+    /// <summary>Runs frames until the condition holds, at most the given number.</summary>
+    protected static void FramesUntil(Func<bool> done, int most = 1200)
+    {
+        for (int i = 0; i < most && !done(); i++) Engine.RunFrame();
+        Assert.True(done());
+    }
+
+    protected static GameController.GamePeriod Period { get { return GameController.instance.currentGamePeriod; } }
+
+    /// <summary>Lets go of every control and runs until the plane has hit the ground.</summary>
+    protected static void FallToTheGround()
+    {
+        Run("key UpArrow up");
+        FramesUntil(() => Period == GameController.GamePeriod.GameOver);
+    }
+
     protected static string Run(string command)
     {
         var output = new StringWriter();
