@@ -644,6 +644,7 @@ public static class Scenes
         ground.minWaveWait = 0.1f;
         ground.maxWaveWait = 0.2f;
         ground.distanceBetweenObjects = -4;
+        ground.isSameObjectSpawn = true;
         ground.startFuelWait = 3;
         ground.minFuelWait = 5;
         ground.maxFuelWait = 10;
