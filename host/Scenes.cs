@@ -214,8 +214,9 @@ public static class Scenes
         TimerBar("MagnetTimerBar", hud.transform, typeof(TimerBar));
         ActivateShieldButton shieldBar = (ActivateShieldButton)TimerBar("ShieldTimerBar", hud.transform, typeof(ActivateShieldButton));
         shieldBar.button = Off(UI("ShieldButton", shieldBar.transform, typeof(Image)));
-        FriendLines(hud.transform);
         foreach (Transform child in hud.transform) child.gameObject.SetActive(false);
+        // Outside the HUD: it must be listening when the round starts.
+        FriendLines(canvas);
 
         GameObject countdown = Off(UI("Countdown", canvas, typeof(Text), typeof(PauseWaitController)));
         Animate(countdown, Clip("Countdown", 4, false, (1, "Decrease"), (2, "Decrease"), (3, "Decrease"), (4, "AnimationEnd")));

@@ -45,6 +45,21 @@ public class LeaderboardTests : World
     }
 
     [Fact]
+    public void FriendsRecordsPassByAsMarkersDuringARound()
+    {
+        PlayerWithRecord("Anna", 30);
+        PlayerWithRecord("Ben", 12);
+        Launch();
+        StartRound();
+        Run("key UpArrow down");
+        FramesUntil(() => Active("FriendLines/MyLineRecord(Clone)"), 60);
+        Assert.Equal("12", TextOf("FriendLines/MyLineRecord(Clone)/Holder/Score"));
+        FramesUntil(() => Active("FriendLines/LineRecord(Clone)"), 600);
+        Assert.Equal("30", TextOf("FriendLines/LineRecord(Clone)/Holder/Score"));
+        Assert.Equal(0, GameObject.Find("FriendLines").transform.Find("LineRecord(Clone)").GetSiblingIndex());
+    }
+
+    [Fact]
     public void SignedOutLeaderboardAsksForFacebook()
     {
         Launch();
