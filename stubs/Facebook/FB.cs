@@ -15,17 +15,13 @@ namespace Facebook.Unity
         string Error { get; }
     }
 
-    public interface ILoginResult : IResult
-    {
-        AccessToken AccessToken { get; }
-    }
+    public interface ILoginResult : IResult { }
 
     public class AccessToken
     {
         const string Prefix = "fb-token:";
         public static AccessToken CurrentAccessToken { get; internal set; }
         public string TokenString { get; }
-        public string UserId { get { return IdOf(UserOf(TokenString)); } }
         internal AccessToken(string user) { TokenString = Prefix + user; }
 
         internal static string UserOf(string token)
@@ -38,7 +34,6 @@ namespace Facebook.Unity
     public static class FB
     {
         static bool failNext;
-        public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
         /// <summary>For a test only: the next login fails.</summary>
@@ -46,7 +41,6 @@ namespace Facebook.Unity
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
         {
-            IsInitialized = true;
             onInitComplete?.Invoke();
         }
 
@@ -68,14 +62,12 @@ namespace Facebook.Unity
         internal static void Reset()
         {
             failNext = false;
-            IsInitialized = false;
             AccessToken.CurrentAccessToken = null;
         }
 
         class LoginResult : ILoginResult
         {
             public string Error { get; }
-            public AccessToken AccessToken { get { return AccessToken.CurrentAccessToken; } }
             public LoginResult(string error) { Error = error; }
         }
 

@@ -9,12 +9,7 @@ namespace GameSparks.Api.Responses
     public class LogChallengeEventResponse : GSTypedResponse { public LogChallengeEventResponse(GSData data) : base(data) { } }
     public class GetLeaderboardEntriesResponse : GSTypedResponse { public GetLeaderboardEntriesResponse(GSData data) : base(data) { } }
 
-    public class AuthenticationResponse : GSTypedResponse
-    {
-        public AuthenticationResponse(GSData data) : base(data) { }
-        public string UserId { get { return response.GetString("userId"); } }
-        public string DisplayName { get { return response.GetString("displayName"); } }
-    }
+    public class AuthenticationResponse : GSTypedResponse { public AuthenticationResponse(GSData data) : base(data) { } }
 
     public class AccountDetailsResponse : GSTypedResponse
     {

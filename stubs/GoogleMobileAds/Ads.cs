@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): an interstitial or rewarded ad
-// loads on a later frame and reports OnAdLoaded; shown, it opens and closes, and a rewarded ad
+// loads on a later frame and reports OnAdLoaded; shown, it closes a frame later, and a rewarded ad
 // reports its reward before it closes.
 using System;
 using UnityEngine;
@@ -14,31 +14,18 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class AdSize
-    {
-        public int Width { get; }
-        public int Height { get; }
-        public AdSize(int width, int height) { Width = width; Height = height; }
-    }
+    public class AdSize { }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     public class InterstitialAd
     {
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
         readonly string adUnitId;
         bool loaded;
@@ -56,7 +43,6 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             Debug.Log("Ads: interstitial " + adUnitId + " shown");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
             Engine.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
     }
@@ -66,7 +52,6 @@ namespace GoogleMobileAds.Api
         static RewardBasedVideoAd instance;
         public static RewardBasedVideoAd Instance { get { return instance ?? (instance = new RewardBasedVideoAd()); } }
         public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
         bool loaded;
@@ -85,7 +70,7 @@ namespace GoogleMobileAds.Api
             Debug.Log("Ads: rewarded video shown");
             Engine.Later(() =>
             {
-                OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+                OnAdRewarded?.Invoke(this, new Reward());
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }

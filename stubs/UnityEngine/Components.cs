@@ -285,9 +285,8 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         public static RenderTexture active;
-        public Color clearColor = new Color(0, 0, 0);
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        internal Color GetPixel(int x, int y) { return clearColor; }
+        internal Color GetPixel(int x, int y) { return new Color(0, 0, 0); }
     }
 
     public class CanvasGroup : Component

@@ -36,8 +36,7 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; }
         public string storeSpecificId { get { return id; } }
-        public ProductType type { get; }
-        internal ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        internal ProductDefinition(string id) { this.id = id; }
     }
 
     public class Product
@@ -66,7 +65,7 @@ namespace UnityEngine.Purchasing
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
