@@ -638,8 +638,9 @@ public static class Scenes
         coins.maxBonusWait = 12;
 
         GroundSpawner ground = Get<GroundSpawner>(Obj("GroundSpawner", null, typeof(GroundSpawner)));
-        ground.generalGO = Chances((Prefab(Mover("GroundPiece", "Ground", 4, 2, 4, -49, -49)), 1));
-        ground.locationGO = new Spawner.LocationGO[0];
+        ground.generalGO = new Spawner.SpawnableGO[0];
+        ground.locationGO = Enumerable.Range(0, locations)
+            .Select(i => new Spawner.LocationGO { gameObjects = Chances((Prefab(Mover("Ground" + (Location)i, "Ground", 4, 2, 4, -49, -49)), 1)) }).ToArray();
         ground.fuels = Enumerable.Range(0, locations).Select(i => Fuel((Location)i)).ToArray();
         ground.spawnValues = new Vector2(9, -49);
         ground.minWaveWait = 0.1f;
