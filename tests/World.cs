@@ -10,14 +10,14 @@ using Xunit;
 // driven the way the start drives it: its scenes, frames and its commands.
 public abstract class World : IDisposable
 {
-    static readonly string root = Path.Combine(Path.GetTempPath(), "game-tests");
+    readonly string root = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
     protected string dataPath;
     protected readonly StringWriter log = new StringWriter();
     readonly TextWriter stderr = Console.Error;
 
     protected World()
     {
-        Environment.SetEnvironmentVariable("GAMESPARKS_SERVER_DIR", Path.Combine(root, Guid.NewGuid().ToString("N")));
+        Environment.SetEnvironmentVariable("GAMESPARKS_SERVER_DIR", Path.Combine(root, "server"));
         Environment.SetEnvironmentVariable("FB_USER", null);
         UseDevice("first");
         Console.SetError(log);
@@ -28,7 +28,7 @@ public abstract class World : IDisposable
     protected void UseDevice(string name)
     {
         Commands.WaitForSave();
-        dataPath = Path.Combine(root, name + "-" + Guid.NewGuid().ToString("N"));
+        dataPath = Path.Combine(root, name);
         Directory.CreateDirectory(dataPath);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
     }
@@ -119,5 +119,6 @@ public abstract class World : IDisposable
     {
         Commands.WaitForSave();
         Console.SetError(stderr);
+        Directory.Delete(root, true);
     }
 }
