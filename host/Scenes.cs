@@ -192,7 +192,8 @@ public static class Scenes
         gm.increscentSpeed = 0.0005f;
         gm.multiplier = 0.5f;
         gm.startPlayerPosition = new Vector3(-3, -44, 0);
-        gm.players = Enumerable.Range(0, balloons).Select(Player).ToArray();
+        GameObject boom = Boom();
+        gm.players = Enumerable.Range(0, balloons).Select(i => Player(i, boom)).ToArray();
 
         // The round's HUD, shown while playing.
         GameObject hud = UI("HUD", canvas, typeof(MenuShow));
@@ -430,11 +431,12 @@ public static class Scenes
         Animator shopAnim = Panel(shop);
         GameObject board = Off(UI("LeaderboardPanel", canvas, typeof(LeaderbordController)));
         Animator boardAnim = Panel(board);
-        Get<MenuShowSingeltone>(Obj("Panels", canvas, typeof(MenuShowSingeltone))).alphaBackgroundAnim = alphaAnim;
-        canvas.Find("Panels").GetComponent<MenuShowSingeltone>().Menus = new[]
+        MenuShowSingeltone panels = Get<MenuShowSingeltone>(Obj("Panels", canvas, typeof(MenuShowSingeltone)));
+        panels.alphaBackgroundAnim = alphaAnim;
+        panels.Menus = new[]
         {
-            new MenuShowSingeltone.TheMenu { gameObject = shop, anim = shopAnim, mainMenuActive = false },
-            new MenuShowSingeltone.TheMenu { gameObject = board, anim = boardAnim, mainMenuActive = false },
+            new MenuShowSingeltone.TheMenu { gameObject = shop, anim = shopAnim },
+            new MenuShowSingeltone.TheMenu { gameObject = board, anim = boardAnim },
         };
         Click("ShopButton", canvas.Find("MainMenu"), () => { shop.SetActive(true); alpha.SetActive(true); });
         Click("CloseShopButton", shop.transform, () => { shopAnim.Play("MenuHide"); alphaAnim.Play("MenuHide"); });
@@ -508,7 +510,7 @@ public static class Scenes
 
     // ---- the flying world ----
 
-    static GameObject Player(int balloon)
+    static GameObject Player(int balloon, GameObject boom)
     {
         GameObject player = Obj("Player", null, typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(SpriteRenderer), typeof(Dissipation), typeof(AudioListener));
         player.tag = "Player";
@@ -526,7 +528,7 @@ public static class Scenes
 
         PlayerController pc = player.AddComponent<PlayerController>();
         pc.fire = fire;
-        pc.boomObject = Boom();
+        pc.boomObject = boom;
         pc.baseForceUp = 15;
         pc.baseForceDown = 8;
         pc.forceUpMultiplicate = 1;
@@ -551,11 +553,9 @@ public static class Scenes
         return Prefab(player);
     }
 
-    static GameObject boom;
     static GameObject Boom()
     {
-        if (boom != null && prefabs.ContainsValue(boom)) return boom;
-        boom = Obj("Boom", null, typeof(AudioSource), typeof(DestroyAfterAnimation), typeof(PlayAudioFromAnimation), typeof(SoundFading));
+        GameObject boom = Obj("Boom", null, typeof(AudioSource), typeof(DestroyAfterAnimation), typeof(PlayAudioFromAnimation), typeof(SoundFading));
         Animate(boom, Clip("Explosion", 0.6f, false, (0, "PlayAudio"), (0.6f, "Destroy")));
         Get<PlayAudioFromAnimation>(boom).audioSource = Get<AudioSource>(boom);
         SoundFading fading = Get<SoundFading>(boom);

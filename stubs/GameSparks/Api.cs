@@ -24,12 +24,9 @@ namespace GameSparks.Api.Responses
     public class LeaderboardDataResponse : GSTypedResponse
     {
         public LeaderboardDataResponse(GSData data) : base(data) { }
-        public GSEnumerable<_LeaderboardData> Data { get { return Entries("data"); } }
-        public GSEnumerable<_LeaderboardData> First { get { return Entries("first"); } }
-        public GSEnumerable<_LeaderboardData> Last { get { return Entries("last"); } }
-        GSEnumerable<_LeaderboardData> Entries(string key)
+        public GSEnumerable<_LeaderboardData> Data
         {
-            return new GSEnumerable<_LeaderboardData>((List<object>)response.GetObjectList(key), d => new _LeaderboardData(d));
+            get { return new GSEnumerable<_LeaderboardData>((List<object>)response.GetObjectList("data"), d => new _LeaderboardData(d)); }
         }
 
         public class _LeaderboardData : GSTypedResponse

@@ -28,8 +28,7 @@ namespace GameSparks.Core
 
         internal object this[string key] { get { return data.TryGetValue(key, out object v) ? v : null; } set { data[key] = value; } }
 
-        public string JSON { get { return JsonSerializer.Serialize(Plain(this)); } }
-        public override string ToString() { return JSON; }
+        public override string ToString() { return JsonSerializer.Serialize(Plain(this)); }
 
         internal static object Plain(object value)
         {

@@ -41,7 +41,7 @@ namespace GameSparks.Core
             string file = StateFile;
             if (file == null) { memory = state; return; }
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, state.JSON);
+            File.WriteAllText(file, state.ToString());
         }
 
         internal static void Reset() { memory = null; }

@@ -126,7 +126,6 @@ namespace UnityEngine
         public Vector2 velocity;
         public float gravityScale = 1;
         public bool isKinematic;
-        public float mass = 1;
         internal Vector2 force;
         public void AddForce(Vector2 f) { if (!isKinematic) force += f; }
     }

@@ -15,9 +15,7 @@ namespace UnityEngine
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static bool makingPrefab;
-        public static int frameCount;
-        /// <summary>Exceptions thrown by messages; Unity logs them and goes on.</summary>
-        public static readonly List<Exception> errors = new List<Exception>();
+        internal static int frameCount;
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
@@ -81,16 +79,15 @@ namespace UnityEngine
             if (m == null) return false;
             try
             {
-                object result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
-                if (result is IEnumerator routine) mb.StartCoroutine(routine);
+                m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
             }
             catch (TargetInvocationException e) { Fail(e.InnerException); }
             return true;
         }
 
+        /// <summary>An exception in a script is logged and the frame goes on, as in Unity.</summary>
         internal static void Fail(Exception e)
         {
-            errors.Add(e);
             Debug.LogError(e.ToString());
         }
 
@@ -228,7 +225,7 @@ namespace UnityEngine
             {
                 Rigidbody2D rb = g.GetComponent<Rigidbody2D>();
                 if (rb == null || !g.activeInHierarchy) continue;
-                if (!rb.isKinematic) rb.velocity += (rb.force / rb.mass + Physics2D.gravity * rb.gravityScale) * dt;
+                if (!rb.isKinematic) rb.velocity += (rb.force + Physics2D.gravity * rb.gravityScale) * dt;
                 rb.force = Vector2.zero;
                 g.transform.position += (Vector3)(rb.velocity * dt);
             }
@@ -276,7 +273,7 @@ namespace UnityEngine
 
         static void SendTo(Collider2D target, string message, object arg)
         {
-            if (target.destroyed || target.pendingDestroy && target.gameObject.destroyed) return;
+            if (target.destroyed) return;
             foreach (Component c in target.gameObject.components.ToArray())
                 if (c is MonoBehaviour mb && mb.isActiveAndEnabled) Send(mb, message, arg);
         }
@@ -434,7 +431,6 @@ namespace UnityEngine
             coroutines.Clear();
             contacts.Clear();
             later.Clear();
-            errors.Clear();
             frameCount = 0;
             Time.Reset();
             Input.Reset();
@@ -517,10 +513,10 @@ namespace UnityEngine
 
     public static class Time
     {
-        public const float fixedDeltaTime = 1f / 60f;
+        internal const float fixedDeltaTime = 1f / 60f;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
+        internal static float realtimeSinceStartup { get; private set; }
         public static float timeScale = 1;
 
         internal static void Advance()

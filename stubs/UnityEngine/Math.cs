@@ -72,7 +72,7 @@ namespace UnityEngine
         public Vector3 extents { get { return size * 0.5f; } }
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
-        public bool Intersects(Bounds b)
+        internal bool Intersects(Bounds b)
         {
             return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y;
         }
@@ -95,7 +95,7 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(0);
-        public static void InitState(int seed) { rng = new System.Random(seed); }
+        internal static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>Inclusive of both ends, as Unity's float Range is.</summary>
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         /// <summary>Excludes max, as Unity's int Range does; returns min when max is not above it.</summary>

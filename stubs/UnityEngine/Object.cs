@@ -77,7 +77,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool isPrefab, markedPrefab;
         internal bool dontDestroyOnLoad;
-        internal bool awoken;
         public string tag = "Untagged";
         public int layer;
 
@@ -90,7 +89,6 @@ namespace UnityEngine
             t.gameObject = this;
             this.components.Add(t);
             Engine.objects.Add(this);
-            awoken = true;
             foreach (Type type in components)
                 if (type != typeof(RectTransform) && type != typeof(Transform)) AddComponent(type);
         }
@@ -174,7 +172,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public bool CompareTag(string t) { return go.tag == t; }
-        public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -192,7 +189,7 @@ namespace UnityEngine
                 if (value) Engine.Enable(mb); else Engine.Disable(mb);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledValue && go.activeInHierarchy; } }
+        internal bool isActiveAndEnabled { get { return enabledValue && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -128,8 +128,7 @@ namespace UnityEngine
     public class WWW
     {
         readonly int startFrame;
-        public string url { get; }
-        public WWW(string url) { this.url = url; startFrame = Engine.frameCount; }
+        public WWW(string url) { startFrame = Engine.frameCount; }
         public bool isDone { get { return Engine.frameCount > startFrame; } }
         public string error { get { return isDone ? "Cannot resolve destination host" : null; } }
         public Texture2D texture { get { return new Texture2D(8, 8); } }

@@ -9,7 +9,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
@@ -26,7 +25,7 @@ namespace UnityEngine.SceneManagement
         {
             foreach (GameObject g in Engine.SceneObjects())
                 if (g.transform.parent == null && !g.dontDestroyOnLoad) Engine.DestroyNow(g);
-            active = new Scene { name = scenes[sceneBuildIndex].name, buildIndex = sceneBuildIndex };
+            active = new Scene { name = scenes[sceneBuildIndex].name };
             Engine.Build(scenes[sceneBuildIndex].build);
         }
 
