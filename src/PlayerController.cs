@@ -425,10 +425,11 @@ public class PlayerController : MonoBehaviour {
 
 	void PauseHandler()
 	{
-		// The velocity is saved because a kinematic body stops responding to physics;
+		// The velocity is saved and cleared, because a kinematic body keeps moving by it;
 		// ResumeHandler puts it back.
 		velocity = rb.velocity;
 		rb.isKinematic = true;
+		rb.velocity = Vector3.zero;
 
 		if(fireSound.isPlaying)
 		{

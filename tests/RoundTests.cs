@@ -259,8 +259,10 @@ public class RoundTests : World
         Run("key Escape up");
         Assert.Equal(GameController.GamePeriod.Pause, Period);
         int score = GameController.instance.score;
+        float height = PlayerTransform.position.y;
         Frames(60);
         Assert.Equal(score, GameController.instance.score);
+        Assert.Equal(height, PlayerTransform.position.y);
         Assert.Equal(0, GameController.instance.layerMovementSpeed);
         Assert.True(Active("PauseMenu"));
 
@@ -269,12 +271,14 @@ public class RoundTests : World
         Assert.Equal("2", TextOf("Countdown"));
         Frames(120);
         Assert.Equal("Go!", TextOf("Countdown"));
+        Assert.Equal(height, PlayerTransform.position.y);
         Frames(70);
         Assert.False(Active("Countdown"));
         Assert.Equal(GameController.GamePeriod.Play, Period);
         Assert.True(GameController.instance.layerMovementSpeed > 0);
         Frames(30);
         Assert.True(GameController.instance.score > score);
+        Assert.NotEqual(height, PlayerTransform.position.y);
 
         Run("app pause");
         Assert.Equal(GameController.GamePeriod.Pause, Period);
