@@ -89,6 +89,7 @@ public class CloudSaveTests : World
         Assert.True(Active("ChooseSavePanel(Clone)"));
         Assert.Equal("300", TextOf("CloudCoins"));
         Assert.Equal("77", TextOf("DeviceCoins"));
+        Assert.Equal("2", TextOf("CloudLocations"));
         Click(choice);
         Frames(40);
         Assert.False(Active("ChooseSavePanel(Clone)"));

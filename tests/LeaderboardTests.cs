@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Facebook.Unity;
 using GameSparks.Api.Requests;
@@ -41,7 +42,18 @@ public class LeaderboardTests : World
         Color mine = LeaderboardData.instance.myRecordColor, theirs = LeaderboardData.instance.recordColor;
         Assert.Equal(theirs, Find("LeaderboardPanel/Rows/Record1").GetComponent<Image>().color);
         Assert.Equal(mine, Find("LeaderboardPanel/Rows/Record2").GetComponent<Image>().color);
-        Assert.Contains("CreateProfilePhoto: error", log.ToString());
+        Assert.DoesNotContain("CreateProfilePhoto: error", log.ToString());
+        foreach (LeaderboardEntry entry in board)
+            Assert.True(File.Exists(Path.Combine(dataPath, "FacebookPhotos", entry.facebookID + ".png")));
+
+        log.GetStringBuilder().Clear();
+        Launch();
+        Click("LeaderboardButton");
+        Frames(2);
+        Assert.DoesNotContain("CreateProfilePhoto", log.ToString());
+        Texture photo = Find("LeaderboardPanel/Rows/Record1/Photo").GetComponent<RawImage>().texture;
+        Assert.NotSame(LeaderboardData.instance.defaultPhoto, photo);
+        Assert.Equal(50, photo.width);
     }
 
     [Fact]

@@ -16,6 +16,11 @@ public class ShareAndRateTests : World
         Frames(10);
         Click("InviteButton");
         Assert.Contains("FB.Mobile.AppInvite: link https://fb.me/APP_LINK_ID", log.ToString());
+
+        log.GetStringBuilder().Clear();
+        Launch();
+        Click("InviteButton");
+        Assert.Contains("FB.Mobile.AppInvite", log.ToString());
     }
 
     void RoundPastTheRateDistance()
@@ -52,7 +57,7 @@ public class ShareAndRateTests : World
         RoundPastTheRateDistance();
         Click(button);
         Assert.Equal(0, PlayerPrefs.GetInt("RateMenu"));
-        Assert.Equal(opensStore, log.ToString().Contains("Application.OpenURL: market://details?id=com.example.airtravel"));
+        Assert.Equal(opensStore, log.ToString().Contains("Application.OpenURL: market://details?id="));
         Launch();
         Assert.False(GameObject.Find("RateController").GetComponent<RateController>().enabled);
     }

@@ -1,7 +1,9 @@
 // Stand-in for the Facebook SDK (Facebook.Unity): sign-in as the user named by the setting
 // FB_USER (default "Player"); the access token names that user for the GameSparks stand-in.
+// The signed-in user is kept in the data folder, and FB.Init brings it back at the next launch.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -29,11 +31,13 @@ namespace Facebook.Unity
             return token != null && token.StartsWith(Prefix) && token.Length > Prefix.Length ? token.Substring(Prefix.Length) : null;
         }
         internal static string IdOf(string user) { return "fb-" + user.ToLowerInvariant(); }
+        internal static bool GaveOut(string id) { return id.Length > 3 && id == IdOf(id.Substring(3)); }
     }
 
     public static class FB
     {
         static bool failNext;
+        static string UserFile { get { return Path.Combine(Application.persistentDataPath, "facebook.user"); } }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
         /// <summary>For a test only: the next login fails.</summary>
@@ -41,6 +45,7 @@ namespace Facebook.Unity
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
         {
+            if (File.Exists(UserFile)) AccessToken.CurrentAccessToken = new AccessToken(File.ReadAllText(UserFile));
             onInitComplete?.Invoke();
         }
 
@@ -54,7 +59,11 @@ namespace Facebook.Unity
             if (string.IsNullOrEmpty(user)) user = "Player";
             Engine.Later(() =>
             {
-                if (!fail) AccessToken.CurrentAccessToken = new AccessToken(user);
+                if (!fail)
+                {
+                    AccessToken.CurrentAccessToken = new AccessToken(user);
+                    File.WriteAllText(UserFile, user);
+                }
                 callback(new LoginResult(fail ? "Login cancelled" : null));
             });
         }

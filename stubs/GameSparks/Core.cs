@@ -58,7 +58,6 @@ namespace GameSparks.Core
     public class GSObject : GSData
     {
         public GSObject() { }
-        public GSObject(IDictionary<string, object> data) : base(data) { }
     }
 
     public class GSRequestData : GSData

@@ -163,7 +163,7 @@ namespace GameSparks.Core
             foreach (var item in request.GetGSData("balloons")?.BaseData ?? new Dictionary<string, object>())
                 if (Convert.ToInt64(item.Value) != 0) goods[item.Key] = 1L;
             foreach (var item in request.GetGSData("locations")?.BaseData ?? new Dictionary<string, object>())
-                goods[item.Key] = Convert.ToInt64(item.Value) != 0 ? 1L : 0L;
+                if (Convert.ToInt64(item.Value) != 0) goods[item.Key] = 1L;
             foreach (var item in request.GetGSData("upgrades")?.BaseData ?? new Dictionary<string, object>())
                 goods[item.Key] = Convert.ToInt64(item.Value);
             goods["AdsFree"] = request.GetNumber("adsFree") ?? 0;

@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): an interstitial or rewarded ad
-// loads on a later frame and reports OnAdLoaded; shown, it closes a frame later, and a rewarded ad
-// reports its reward before it closes.
+// loads on a later frame (an interstitial reports OnAdLoaded); shown, it closes a frame later,
+// and a rewarded ad reports its reward before it closes.
 using System;
 using UnityEngine;
 
@@ -31,7 +31,6 @@ namespace GoogleMobileAds.Api
         bool loaded;
 
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-        public bool IsLoaded() { return loaded; }
 
         public void LoadAd(AdRequest request)
         {
@@ -51,7 +50,6 @@ namespace GoogleMobileAds.Api
     {
         static RewardBasedVideoAd instance;
         public static RewardBasedVideoAd Instance { get { return instance ?? (instance = new RewardBasedVideoAd()); } }
-        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
         bool loaded;
@@ -60,7 +58,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            Engine.Later(() => { loaded = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); });
+            Engine.Later(() => loaded = true);
         }
 
         public void Show()

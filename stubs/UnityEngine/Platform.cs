@@ -1,11 +1,13 @@
 // Stand-in for the Unity engine's device side: input set by the host, screen size and data path
 // from settings, PlayerPrefs in a file, Debug on standard error, JsonUtility, quality levels,
-// WWW (no network: it ends in an error) and the Android classes (they log each call).
+// WWW (no network: a Facebook profile picture of an id the Facebook stand-in gave out is a blank
+// 50x50 picture, every other address ends in an error) and the Android classes (they log each call).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -128,10 +130,16 @@ namespace UnityEngine
     public class WWW
     {
         readonly int startFrame;
-        public WWW(string url) { startFrame = Engine.frameCount; }
+        readonly bool answered;
+        public WWW(string url)
+        {
+            startFrame = Engine.frameCount;
+            Match picture = Regex.Match(url, @"^http://graph\.facebook\.com/([^/]+)/picture\?width=50&height=50$");
+            answered = picture.Success && Facebook.Unity.AccessToken.GaveOut(picture.Groups[1].Value);
+        }
         public bool isDone { get { return Engine.frameCount > startFrame; } }
-        public string error { get { return isDone ? "Cannot resolve destination host" : null; } }
-        public Texture2D texture { get { return new Texture2D(8, 8); } }
+        public string error { get { return isDone && !answered ? "Cannot resolve destination host" : null; } }
+        public Texture2D texture { get { return new Texture2D(50, 50); } }
     }
 
     /// <summary>The Android device: each call is logged and answers an object that takes more calls.</summary>
