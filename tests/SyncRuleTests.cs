@@ -54,7 +54,7 @@ public class SyncRuleTests : World
         Frames(2);
         Assert.Equal(400, account.Currency1);
         Assert.Equal(1, account.VirtualGoods.GetInt("EgyptLoc"));
-        Assert.Equal(0, account.VirtualGoods.GetInt("DubaiLoc"));
+        Assert.Null(account.VirtualGoods.GetInt("DubaiLoc"));
         Assert.Equal(400, ReadSaveFile().coins);
     }
 }
