@@ -147,9 +147,9 @@ public class MissionsController : MonoBehaviour
 
                 Mission curMission = missionSets[SaveLoadData.instance.data.missionID].mission[i];
 
-                // Exact equality, so the notification appears once when the goal is first reached,
-                // not on later additions.
-                if (SaveLoadData.instance.data.missionProgress[i] == curMission.goal)
+                // Only the addition that reaches or passes the goal shows the notification, not
+                // later additions.
+                if (SaveLoadData.instance.data.missionProgress[i] >= curMission.goal && SaveLoadData.instance.data.missionProgress[i] - value < curMission.goal)
                 {
                     missionCompleated.gameObject.SetActive(true);
                     missionCompleated.AddNotification(curMission);

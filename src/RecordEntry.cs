@@ -36,12 +36,12 @@ public class RecordEntry : MonoBehaviour {
 	private void UpdateEntry()
 	{
 		List<LeaderboardEntry> leaderboard = LeaderboardData.instance.GetCurrentLeaderboard();
-		if(leaderboard == null)
+		// A row past the leaderboard's end is hidden, as LeaderbordController hides it.
+		if(leaderboard == null || transform.GetSiblingIndex() >= leaderboard.Count)
 		{
 			gameObject.SetActive(false);
 			return;
 		}
-		// Throws when the leaderboard has fewer entries than there are row objects.
 		LeaderboardEntry entry = leaderboard[transform.GetSiblingIndex()];
 		photo.texture = entry.GetPhoto();
 		name.text = entry.name;

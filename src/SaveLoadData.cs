@@ -186,12 +186,11 @@ public class SaveLoadData : MonoBehaviour
 
 	
 	/// <summary>
-	/// Runs on a worker thread and writes the whole data object.
+	/// Runs on a worker thread and writes the data object as Save serialized it.
 	/// </summary>
-	void ThreadSave(){
-		BinaryFormatter bf = new BinaryFormatter ();
+	void ThreadSave(object bytes){
 		FileStream file = File.Create (path + "/saveFile.save");
-        bf.Serialize (file, data);
+        file.Write ((byte[])bytes, 0, ((byte[])bytes).Length);
 		file.Close();
 		Debug.Log ("SaveLoadData: save done");
 	}
@@ -218,16 +217,30 @@ public class SaveLoadData : MonoBehaviour
 		// A save still being written is finished first, so two threads never write the file at once.
 		if (thread != null)
 			thread.Join ();
+		// Serialized here, so the game cannot change the data while the worker writes it.
+		BinaryFormatter bf = new BinaryFormatter ();
+		MemoryStream stream = new MemoryStream ();
+		bf.Serialize (stream, data);
 		thread = new Thread (ThreadSave);
-		thread.Start ();
+		thread.Start (stream.ToArray ());
 	}
 	
 	private void Load()
 	{
+		DataColector saved = null;
 		if (File.Exists (Application.persistentDataPath + "/saveFile.save")) {
 			BinaryFormatter bf = new BinaryFormatter ();
 			FileStream file = File.Open (path + "/saveFile.save", FileMode.Open);
-			data = (DataColector)bf.Deserialize (file);
+			try {
+				saved = (DataColector)bf.Deserialize (file);
+			} catch (Exception e) {
+				// A save file that can't be read is replaced by a new save, as if there were none.
+				Debug.LogError ("SaveLoadData: save file can't be read: " + e.Message);
+			}
+			file.Close ();
+		}
+		if (saved != null) {
+			data = saved;
 			// Older saves get a 0 record for any location they lack.
 			foreach (Location loc in Enum.GetValues(typeof(Location)))
 			{
@@ -238,7 +251,6 @@ public class SaveLoadData : MonoBehaviour
 			}
 
 			Debug.Log(JsonUtility.ToJson(data));
-			file.Close ();
 		} else {
 			List<Balloon> openedBalloonsList = new List<Balloon>{Balloon.StandartBln};
 			Dictionary<Location, int> recordsDict = new Dictionary<Location, int>();

@@ -329,6 +329,8 @@ public class Sync : MonoBehaviour {
             else
             {
                 UnityEngine.Debug.LogError("Error in player's authenticating");
+                // Without the cloud's records the device keeps its own.
+                records = SaveLoadData.instance.data.records;
             }
 
             SaveLoadData.instance.data = new DataColector(distance, coins, lastSync, lastSync, records, openedLocations, 

@@ -102,6 +102,25 @@ public class CloudSaveTests : World
     }
 
     [Fact]
+    public void CloudLoadWhoseRecordsRequestFailsKeepsTheDeviceRecords()
+    {
+        Launch();
+        PlayedDevice();
+        SignIn();
+        GameSparks.Api.Responses.AccountDetailsResponse account = null;
+        new GameSparks.Api.Requests.AccountDetailsRequest().Send(r => account = r);
+        Frames(2);
+
+        UseDevice("second");
+        Launch();
+        Data.records[Location.FieldsLoc] = 7;
+        Sync.instance.LoadFromCloud(account);
+        Frames(4);
+        Assert.Equal(300, Data.coins);
+        Assert.Equal(7, Data.records[Location.FieldsLoc]);
+    }
+
+    [Fact]
     public void FailedLoginStaysSignedOut()
     {
         Launch();

@@ -54,6 +54,11 @@ public class LeaderboardTests : World
         Texture photo = Find("LeaderboardPanel/Rows/Record1/Photo").GetComponent<RawImage>().texture;
         Assert.NotSame(LeaderboardData.instance.defaultPhoto, photo);
         Assert.Equal(50, photo.width);
+
+        LeaderboardData.instance.leaderboards[Location.FieldsLoc].RemoveAt(0);
+        LeaderboardData.instance.NewPlayerRecord(Location.FieldsLoc, 60);
+        Assert.Equal("60", TextOf("LeaderboardPanel/Rows/Record1/Score"));
+        Assert.False(Active("LeaderboardPanel/Rows/Record2"));
     }
 
     [Fact]

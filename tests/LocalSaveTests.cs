@@ -17,4 +17,14 @@ public class LocalSaveTests : World
         Assert.Contains(SaveLoadData.Balloon.RedBln, Data.openedBalloons);
         Assert.Equal(5, Data.records.Count);
     }
+
+    [Fact]
+    public void UnreadableSaveFileStartsANewSave()
+    {
+        File.WriteAllText(Path.Combine(dataPath, "saveFile.save"), "not a save");
+        Launch();
+        Assert.Equal(50, Data.coins);
+        Assert.True(SaveLoadData.instance.BuyBalloon(30, SaveLoadData.Balloon.RedBln));
+        Assert.Equal(20, ReadSaveFile().coins);
+    }
 }
