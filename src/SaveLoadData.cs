@@ -189,9 +189,7 @@ public class SaveLoadData : MonoBehaviour
 	/// Runs on a worker thread and writes the data object as Save serialized it.
 	/// </summary>
 	void ThreadSave(object bytes){
-		FileStream file = File.Create (path + "/saveFile.save");
-        file.Write ((byte[])bytes, 0, ((byte[])bytes).Length);
-		file.Close();
+		File.WriteAllBytes (path + "/saveFile.save", (byte[])bytes);
 		Debug.Log ("SaveLoadData: save done");
 	}
 

@@ -1,4 +1,6 @@
 using System.Linq;
+using GameSparks.Api.Requests;
+using GameSparks.Api.Responses;
 using GameSparks.Core;
 using Xunit;
 using Balloon = SaveLoadData.Balloon;
@@ -107,8 +109,8 @@ public class CloudSaveTests : World
         Launch();
         PlayedDevice();
         SignIn();
-        GameSparks.Api.Responses.AccountDetailsResponse account = null;
-        new GameSparks.Api.Requests.AccountDetailsRequest().Send(r => account = r);
+        AccountDetailsResponse account = null;
+        new AccountDetailsRequest().Send(r => account = r);
         Frames(2);
 
         UseDevice("second");
