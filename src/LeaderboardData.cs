@@ -202,8 +202,8 @@ public class LeaderboardData : MonoBehaviour
 		    Directory.CreateDirectory (photoDestination);
 	    }
 
-	    // Downloads a new 50x50 picture when there is no file or the time check passes.
-	    if (!File.Exists (fileName) || (File.GetLastWriteTime(fileName) - DateTime.Now).TotalHours > 1)
+	    // Downloads a new 50x50 picture when there is no file or the file is over an hour old.
+	    if (!File.Exists (fileName) || (DateTime.Now - File.GetLastWriteTime(fileName)).TotalHours > 1)
 	    {
 		    WWW www = new WWW("http://graph.facebook.com/" + facebookID + "/picture?width=50&height=50");
 		    
@@ -211,9 +211,11 @@ public class LeaderboardData : MonoBehaviour
 		    Debug.LogError("CreateProfilePhoto:  " + facebookID);
 		    if (string.IsNullOrEmpty(www.error))
 		    {
-			    byte[] bytes = www.texture.EncodeToPNG();
+			    // www.texture makes a new texture at each read, so it is read once.
+			    Texture2D texture = www.texture;
+			    byte[] bytes = texture.EncodeToPNG();
 			    File.WriteAllBytes (fileName, bytes);
-				photos[facebookID] = www.texture;
+				photos[facebookID] = texture;
 		    }
 		    else
 		    {

@@ -48,7 +48,7 @@ public class PlayerController : MonoBehaviour {
 	public float audioFadeOutTime;
 	public float audioFadeInTime;
 	/// <summary>
-	/// Declared and never read; the fade step is audioFadeInTime in both directions.
+	/// Declared and never read.
 	/// </summary>
 	private float _tempAudioFadeTime;
 	private bool isAudioFadeIn;
@@ -504,7 +504,7 @@ public class PlayerController : MonoBehaviour {
 		{
 			if(fireSound.volume > 0)
 			{
-				fireSound.volume-=audioFadeInTime;
+				fireSound.volume-=audioFadeOutTime;
 			}
 			else
 			{

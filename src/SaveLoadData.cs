@@ -63,12 +63,13 @@ public class SaveLoadData : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Adds the whole seconds since the last call to the play time.
+	/// Adds the whole seconds since the last call to the play time; the fraction left over counts
+	/// at the next call.
 	/// </summary>
 	void TimeUpdate()
 	{
 		data.playTime += (int)(Time.time - lastAddedTime);
-		lastAddedTime = Time.time;
+		lastAddedTime += (int)(Time.time - lastAddedTime);
 	}
 	
 	/// <summary>

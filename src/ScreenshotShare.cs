@@ -75,6 +75,8 @@ public class ScreenshotShare : MonoBehaviour {
         // put back straight after the read so other rendering is not redirected.
         RenderTexture currentActiveRT = RenderTexture.active;
         RenderTexture.active = rendTexture;
+        // The previous round's capture is released before a new one is made.
+        if (screenshotTexture != null) Destroy(screenshotTexture);
         screenshotTexture = new Texture2D(rendTexture.width, rendTexture.height);
         screenshotTexture.ReadPixels(new Rect(0, 0, screenshotTexture.width, screenshotTexture.height), 0, 0);
         RenderTexture.active = currentActiveRT;
@@ -126,8 +128,10 @@ public class ScreenshotShare : MonoBehaviour {
         AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share your new score");
         currentActivity.Call("startActivity", chooser);
 
-        // The chooser sends the app out of focus. isSharingProcessing stays set until focus comes
-        // back, which blocks a second share from starting meanwhile.
+        // The chooser sends the app out of focus, but only after this call returns, so focus counts
+        // as lost from here. isSharingProcessing stays set until focus comes back, which blocks a
+        // second share from starting meanwhile.
+        isFocus = false;
         yield return new WaitUntil(() => isFocus);
         isSharingProcessing = false;
     }

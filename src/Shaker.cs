@@ -8,7 +8,7 @@ public class Shaker : MonoBehaviour {
 	Coroutine coroutine;
 	public float test;
 	 
-	void Start() {
+	void OnEnable() {
 		coroutine = StartCoroutine (Shake ());
 	}
 

@@ -26,8 +26,9 @@ public class ShareAppLink : MonoBehaviour
 		AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share with friends");
 		currentActivity.Call("startActivity", chooser);
 
-		// The chooser takes focus away from the game, so regaining focus marks the end of the
-		// share.
+		// The chooser takes focus away from the game, but only after this call returns, so focus
+		// counts as lost from here and regaining it marks the end of the share.
+		isFocus = false;
 		yield return new WaitUntil(() => this.isFocus == true);
 		isSharingProcessing = false;
 	}
