@@ -39,9 +39,10 @@ public class ScreenshotShare : MonoBehaviour {
     {
         cameraObj.SetActive(false);
         canvasObj.SetActive(false);
-        // Resets the flag because a capture coroutine stopped by disabling never reaches its own
-        // reset, and a later share would otherwise wait forever.
+        // Resets the flags because a capture or share coroutine stopped by disabling never reaches
+        // its own reset, and a later share would otherwise wait forever or be ignored.
         isScreenshotProcessing = false;
+        isSharingProcessing = false;
 
         GameController.MainMenuEvent -= HidePhoto;
         GameController.StartGameEvent -= HidePhoto;
