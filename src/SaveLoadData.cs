@@ -68,8 +68,9 @@ public class SaveLoadData : MonoBehaviour
 	/// </summary>
 	void TimeUpdate()
 	{
-		data.playTime += (int)(Time.time - lastAddedTime);
-		lastAddedTime += (int)(Time.time - lastAddedTime);
+		int seconds = (int)(Time.time - lastAddedTime);
+		data.playTime += seconds;
+		lastAddedTime += seconds;
 	}
 	
 	/// <summary>

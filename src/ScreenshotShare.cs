@@ -77,7 +77,10 @@ public class ScreenshotShare : MonoBehaviour {
         RenderTexture currentActiveRT = RenderTexture.active;
         RenderTexture.active = rendTexture;
         // The previous round's capture is released before a new one is made.
-        if (screenshotTexture != null) Destroy(screenshotTexture);
+        if (screenshotTexture != null)
+        {
+            Destroy(screenshotTexture);
+        }
         screenshotTexture = new Texture2D(rendTexture.width, rendTexture.height);
         screenshotTexture.ReadPixels(new Rect(0, 0, screenshotTexture.width, screenshotTexture.height), 0, 0);
         RenderTexture.active = currentActiveRT;
