@@ -37,11 +37,11 @@ public class ChooseSaveController : MonoBehaviour
 		int countLocations = 0;
 		// Counts only virtual goods whose key parses as a Location name; other goods throw
 		// ArgumentException and are skipped.
-		foreach (var var in response.VirtualGoods.BaseData)
+		foreach (var good in response.VirtualGoods.BaseData)
 		{
 			try
 			{
-				System.Enum.Parse(typeof (SaveLoadData.Location), var.Key);
+				System.Enum.Parse(typeof (SaveLoadData.Location), good.Key);
 				++countLocations;
 			}
 			catch (System.ArgumentException)

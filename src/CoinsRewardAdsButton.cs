@@ -20,9 +20,9 @@ public class CoinsRewardAdsButton : MonoBehaviour
         UpdateText();
     }
 
-    public void SetInteractable(bool ineract)
+    public void SetInteractable(bool interactable)
     {
-        if (ineract)
+        if (interactable)
         {
             button.interactable = true;
             text.color = Color.white;

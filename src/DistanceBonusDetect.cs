@@ -5,7 +5,6 @@ public class DistanceBonusDetect : MonoBehaviour
 {
     public GameObject wowText;
     int enemyCount = 0;
-    static Dictionary<string, int> fg;
     bool wasEnemyEnter = false;
    
     void Start() 

@@ -23,9 +23,9 @@ public class FPS : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         while(true)
         {
-            float txt = 1 / Time.deltaTime;
-            txt = (int)txt;
-            fpsText.text = txt.ToString();
+            float fps = 1 / Time.deltaTime;
+            fps = (int)fps;
+            fpsText.text = fps.ToString();
             yield return new WaitForSeconds(0.5f);
         }
     }

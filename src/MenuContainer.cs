@@ -59,9 +59,9 @@ public class MenuContainer : MonoBehaviour
 
     private void ShowOrHide()
     {
-        foreach (GamePeriod teamStage in deactivateIn)
+        foreach (GamePeriod period in deactivateIn)
         {
-            if (GameController.instance.currentGamePeriod == teamStage)
+            if (GameController.instance.currentGamePeriod == period)
                 StartHideAnim();
         }
     }

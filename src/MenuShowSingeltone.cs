@@ -48,58 +48,58 @@ public class MenuShowSingeltone : MonoBehaviour
     void ShowOrHideMenu()
     {
         Debug.Log("MenuShowSingle: stage " + instance.currentGamePeriod);
-        foreach (TheMenu storeStruct in Menus)
+        foreach (TheMenu menu in Menus)
         {
             switch (instance.currentGamePeriod)
             {
                 case GamePeriod.Play:
-                    if (storeStruct.startGameActive)
+                    if (menu.startGameActive)
                     {
-                        storeStruct.gameObject.SetActive(true);
+                        menu.gameObject.SetActive(true);
 
                     }
                     else 
-                        if(storeStruct.gameObject.activeSelf == true)
-                        storeStruct.anim.Play("MenuHide");
+                        if(menu.gameObject.activeSelf == true)
+                        menu.anim.Play("MenuHide");
                     
                     alphaBackgroundAnim.Play("MenuHide");
                     break;
 
                 case GamePeriod.MainMenu:
-                    if (storeStruct.mainMenuActive)
+                    if (menu.mainMenuActive)
                     {
-                        storeStruct.gameObject.SetActive(true);
+                        menu.gameObject.SetActive(true);
 
                     }
                     else 
-                        if (storeStruct.gameObject.activeSelf == true)
-                        storeStruct.anim.Play("MenuHide");
+                        if (menu.gameObject.activeSelf == true)
+                        menu.anim.Play("MenuHide");
 
                     alphaBackgroundAnim.gameObject.SetActive(true);
                     break;
 
                 case GamePeriod.GameOver:
-                    if (storeStruct.deathActive)
+                    if (menu.deathActive)
                     {
-                        storeStruct.gameObject.SetActive(true);
+                        menu.gameObject.SetActive(true);
 
                     }
                     else 
-                        if (storeStruct.gameObject.activeSelf == true)
-                        storeStruct.anim.Play("MenuHide");
+                        if (menu.gameObject.activeSelf == true)
+                        menu.anim.Play("MenuHide");
 
                     alphaBackgroundAnim.gameObject.SetActive(true);
                     break;
 
                 case GamePeriod.Pause:
-                    if (storeStruct.pauseActive)
+                    if (menu.pauseActive)
                     {
-                        storeStruct.gameObject.SetActive(true);
+                        menu.gameObject.SetActive(true);
 
                     }
                     else 
-                        if (storeStruct.gameObject.activeSelf == true)
-                        storeStruct.anim.Play("MenuHide");
+                        if (menu.gameObject.activeSelf == true)
+                        menu.anim.Play("MenuHide");
 
                     alphaBackgroundAnim.gameObject.SetActive(true);
                     break;

@@ -163,29 +163,29 @@ public class Spawner : MonoBehaviour
 	void CutIntervals(ref List<Vector2> listAvailable, float bottomPoint, float upperPoint)
 	{
 		var toReturn = new List<Vector2>(listAvailable);
-		foreach (var temp in listAvailable)
+		foreach (var interval in listAvailable)
 		{
-			if (bottomPoint == temp.x)
+			if (bottomPoint == interval.x)
 			{
-				if (upperPoint < temp.y)
-					toReturn.Add(new Vector2(upperPoint, temp.y));
-				toReturn.Remove(temp);
+				if (upperPoint < interval.y)
+					toReturn.Add(new Vector2(upperPoint, interval.y));
+				toReturn.Remove(interval);
 			}
-			else if (bottomPoint > temp.x && bottomPoint < temp.y)
+			else if (bottomPoint > interval.x && bottomPoint < interval.y)
 			{
-				toReturn.Add(new Vector2(temp.x, bottomPoint));
-				if (upperPoint < temp.y)
-					toReturn.Add(new Vector2(upperPoint, temp.y));
-				toReturn.Remove(temp);
+				toReturn.Add(new Vector2(interval.x, bottomPoint));
+				if (upperPoint < interval.y)
+					toReturn.Add(new Vector2(upperPoint, interval.y));
+				toReturn.Remove(interval);
 			}
-			else if (bottomPoint < temp.x)
+			else if (bottomPoint < interval.x)
 			{
-				if (upperPoint >= temp.y)
-					toReturn.Remove(temp);
-				else if (upperPoint > temp.x)
+				if (upperPoint >= interval.y)
+					toReturn.Remove(interval);
+				else if (upperPoint > interval.x)
 				{
-					toReturn.Add(new Vector2(upperPoint, temp.y));
-					toReturn.Remove(temp);
+					toReturn.Add(new Vector2(upperPoint, interval.y));
+					toReturn.Remove(interval);
 				}
 			}
 		}

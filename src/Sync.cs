@@ -229,10 +229,10 @@ public class Sync : MonoBehaviour {
 
         // Every location starts with record 0. A location with no leaderboard entry therefore
         // keeps 0 instead of its local value.
-        foreach (Location type0 in Enum.GetValues(typeof(Location)))
+        foreach (Location loc in Enum.GetValues(typeof(Location)))
         {
-            records.Add(type0, 0);
-            locationsList.Add(type0.ToString());
+            records.Add(loc, 0);
+            locationsList.Add(loc.ToString());
         }
 
         // Without ScriptData, distance, mission and current-upgrade data fall back to the defaults
@@ -379,8 +379,8 @@ public class Sync : MonoBehaviour {
         RectTransform chooseSaveTransform = ChooseSavePanel.GetComponent<RectTransform>();
         GameObject canvas = GameObject.Find("Canvas");
         chooseSavePanelObj.transform.SetParent(canvas.transform, false);
-        ChooseSaveController tmp = chooseSavePanelObj.GetComponent<ChooseSaveController>();
-        tmp.ChangeData(response);
+        ChooseSaveController chooseSaveController = chooseSavePanelObj.GetComponent<ChooseSaveController>();
+        chooseSaveController.ChangeData(response);
     }
 
     /// <summary>
