@@ -81,8 +81,8 @@ public class GameController : MonoBehaviour
 
         // Enum sizes define how many locations and balloons exist. Sprite and prefab arrays are
         // checked against or indexed by them.
-        locationsCount = (int)(Enum.GetNames(typeof(SaveLoadData.Location)).Length);
-        balloonsCount = (int)(Enum.GetNames(typeof(SaveLoadData.Balloon)).Length);
+        locationsCount = Enum.GetNames(typeof(SaveLoadData.Location)).Length;
+        balloonsCount = Enum.GetNames(typeof(SaveLoadData.Balloon)).Length;
 
         FacebookLoginHandler();
     }

@@ -53,7 +53,7 @@ public class MissionView : MonoBehaviour
             {
                 progressPanel.SetActive(true);
                 // Example: progress 3 of goal 4 fills 0.75.
-                progressFill.fillAmount = (float)prog / (float)curMission.goal;
+                progressFill.fillAmount = (float)prog / curMission.goal;
 
                 star.sprite = MissionsController.instance.starOff;
             }

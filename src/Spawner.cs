@@ -312,12 +312,12 @@ public class Spawner : MonoBehaviour
 		lastRandom = rand;
 		if (rand < generalChance.Count)
 		{
-			rand = (int)generalChance[rand];
+			rand = generalChance[rand];
 			go = generalGO[rand].gameObject;
 		}
 		else
 		{
-			rand = (int)locationChance[(int)curLocation][rand - generalChance.Count];
+			rand = locationChance[(int)curLocation][rand - generalChance.Count];
 			go = locationGO[(int)curLocation].gameObjects[rand].gameObject;
 		}
 		return go;

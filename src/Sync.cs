@@ -241,13 +241,12 @@ public class Sync : MonoBehaviour {
         {
             lastSync = Convert.ToInt32(response.ScriptData.GetGSData("SyncData").GetInt("LastSync"));
 
-            type = Convert.ToString(response.ScriptData.GetGSData("SyncData").GetString("CurrentBalloon"));
+            type = response.ScriptData.GetGSData("SyncData").GetString("CurrentBalloon");
             if (Enum.IsDefined(typeof(Balloon), type))
             {
                 currentBalloon = (Balloon)Enum.Parse(typeof(Balloon), type);
             }
 
-            type = Convert.ToString(response.ScriptData.GetGSData("SyncData").GetString("CurrentBalloon"));
             distance = Convert.ToInt32(response.ScriptData.GetGSData("SyncData").GetInt("Distance"));
             Debug.Log("Distance: " + distance + " from " + response.ScriptData.GetGSData("SyncData").GetInt("Distance"));
 
@@ -312,7 +311,7 @@ public class Sync : MonoBehaviour {
                     {
                         if (Enum.IsDefined(typeof(Location), locName))
                         {
-                            var loc = (Location)Enum.Parse(typeof(Location), locName); ;
+                            var loc = (Location)Enum.Parse(typeof(Location), locName);
                             records[loc] = Convert.ToInt32(leaderboardsResponse.BaseData.GetGSData(locName).GetNumber("score"));
                         }
                         else
@@ -376,7 +375,6 @@ public class Sync : MonoBehaviour {
     {
         Debug.Log("Show choose save menu");
         GameObject chooseSavePanelObj = Instantiate(ChooseSavePanel) as GameObject;
-        RectTransform chooseSaveTransform = ChooseSavePanel.GetComponent<RectTransform>();
         GameObject canvas = GameObject.Find("Canvas");
         chooseSavePanelObj.transform.SetParent(canvas.transform, false);
         ChooseSaveController chooseSaveController = chooseSavePanelObj.GetComponent<ChooseSaveController>();

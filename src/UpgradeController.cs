@@ -141,7 +141,7 @@ public class UpgradeController : MonoBehaviour
 			upgradesUIscr[name].buttonImage.sprite = costPlusButtonSprite;
 		}
 		// Minus is enabled only when there is an active level to remove.
-		upgradesUIscr[name].minusButtonScript.interactable = value != 0 ? true : false;
+		upgradesUIscr[name].minusButtonScript.interactable = value != 0;
 	}
 
 	/// <summary>
