@@ -7,7 +7,7 @@ using Balloon = SaveLoadData.Balloon;
 using Location = SaveLoadData.Location;
 using Upgrade = SaveLoadData.Upgrade;
 
-// Job 13: Facebook sign-in, then upload, silent load or the player's choice between the saves.
+// Facebook sign-in, then upload, silent load or the player's choice between the saves.
 public class CloudSaveTests : World
 {
     /// <summary>A device that has played: its save differs from a new one everywhere.</summary>

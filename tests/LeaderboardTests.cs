@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 using Location = SaveLoadData.Location;
 
-// Jobs 14 and 20: friends' leaderboards in the game, and the typed location requests.
+// Friends' leaderboards in the game, and the typed location requests.
 public class LeaderboardTests : World
 {
     void PlayerWithRecord(string user, int record)

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using Location = SaveLoadData.Location;
 
-// Jobs 1 to 5: the launch, the main menu, locations and balloons.
+// The launch, the main menu, locations and balloons.
 public class MenuTests : World
 {
     [Fact]

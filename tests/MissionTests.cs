@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using MissionType = MissionsController.MissionType;
 
-// Job 11 and MissionsController.AddProgress's rules.
+// Missions and MissionsController.AddProgress's rules.
 public class MissionTests : World
 {
     static MissionsController Missions { get { return MissionsController.instance; } }

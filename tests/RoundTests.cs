@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Location = SaveLoadData.Location;
 
-// Jobs 7 to 10: a round, its pickups, its end and its pause.
+// A round, its pickups, its end and its pause.
 public class RoundTests : World
 {
     static float Fuel { get { return GameObject.FindGameObjectWithTag("Slider").GetComponent<Slider>().value; } }

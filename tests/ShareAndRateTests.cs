@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using System.IO;
 
-// Jobs 15, 18 and 19: inviting friends, the rate prompt and sharing.
+// Inviting friends, the rate prompt and sharing.
 public class ShareAndRateTests : World
 {
     [Fact]

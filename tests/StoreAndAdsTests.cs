@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine;
 using Xunit;
 
-// Jobs 16 and 17: in-app purchases and the rewarded ad.
+// In-app purchases and the rewarded ad.
 public class StoreAndAdsTests : World
 {
     [Fact]

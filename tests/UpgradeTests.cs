@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using Upgrade = SaveLoadData.Upgrade;
 
-// Job 6 and UpgradeController's branches: paid, free, minus and maximum.
+// The upgrade shop and UpgradeController's branches: paid, free, minus and maximum.
 public class UpgradeTests : World
 {
     static Button Plus(string upgrade) { return GameObject.Find("ShopPanel").transform.Find(upgrade + "/BuyButton").GetComponent<Button>(); }
