@@ -182,8 +182,8 @@ public class PlayerController : MonoBehaviour {
 		magnetBar = GameObject.Find("MagnetTimerBar").GetComponent<TimerBar>();
 		shieldBar = GameObject.Find("ShieldTimerBar").GetComponent<ActivateShieldButton>();
 		bonusSpawn = FindObjectOfType<CoinsAndBonusSpawner>();
-		// CoinsAndBonusSpawner may be absent from the scene; the shield handlers below use it without this
-		// check.
+		// CoinsAndBonusSpawner may be absent from the scene; the shield handlers below use it without
+		// this check.
 		if(bonusSpawn)
 		{
 			bonusSpawn.skipBonus = false;
